@@ -211,7 +211,7 @@ public class GameController : MonoBehaviour
 
         string str;
 
-        if(PlayerPrefs.GetInt("isBonus") == 0)
+        if(!isBonus)
             str =  "Target : " + PlayerPrefs.GetInt("Target") ;
         else
             str = "Bonus Stage";

@@ -39,6 +39,30 @@ public abstract class SceneTest : IDisposable
     protected static GameObject[] Named(string name) { return Engine.Live<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToArray(); }
     protected static string[] Labels() { return Engine.Gui.Select(g => g.text).ToArray(); }
 
+    protected static GameController Game { get { return Find<GameController>(); } }
+
+    /// <summary>Swipes the waiting ball toward a world point, the way a player aims at a bottle on screen.</summary>
+    protected static void Throw(Vector3 target)
+    {
+        Vector3 to = Camera.main.WorldToScreenPoint(target);
+        Do("swipe 640 173 " + to.x + " " + to.y);
+    }
+
+    protected static void Throw(int bottle) { Throw(Game.BottlePlane[bottle].transform.position); }
+
+    /// <summary>Runs frames until an object of that name is up, for at most the given seconds.</summary>
+    protected static GameObject WaitFor(string name, float seconds)
+    {
+        for (int i = 0; i < seconds * 60 && Named(name).Length == 0; i++) Engine.Step();
+        return Named(name).FirstOrDefault();
+    }
+
+    protected static void Load(string scene)
+    {
+        Application.LoadLevel(scene);
+        Engine.Step();
+    }
+
     /// <summary>Stores the prefs as a saved game and starts it from the Startup scene's continue button.</summary>
     protected void Continue(int level, int levelEndScore)
     {
