@@ -67,16 +67,17 @@ public static class CommandLoop
         }
     }
 
-    /// <summary>Calls Type.Method, or Object/Type.Method, on the active object of that type, as a UI button, an animation event or another asset would.</summary>
+    /// <summary>Calls Type.Method, or Object/Type.Method, on the active object of that type, as a UI button, an animation event or another asset would; a type that is no component has its static method called.</summary>
     public static object Call(string target, string[] args, TextWriter output)
     {
         int dot = target.LastIndexOf('.'), slash = target.IndexOf('/');
         string type = target.Substring(slash + 1, dot - slash - 1), method = target.Substring(dot + 1);
         string owner = slash < 0 ? null : target.Substring(0, slash);
         Component c = Engine.Live<Component>().FirstOrDefault(x => x.GetType().Name == type && (owner == null || x.name == owner));
-        if (c == null) throw new ArgumentException("no active " + target.Substring(0, dot));
-        MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+        Type t = c != null ? c.GetType() : AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == type && !x.IsSubclassOf(typeof(Component)));
+        if (t == null) throw new ArgumentException("no active " + target.Substring(0, dot));
+        MethodInfo m = t.GetMethods(BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length && x.IsStatic == (c == null));
         if (m == null) throw new ArgumentException(type + " has no " + method + " taking " + args.Length + " arguments");
         object[] values = m.GetParameters().Select((p, i) => Argument(args[i], p.ParameterType)).ToArray();
         object result = m.Invoke(c, values);

@@ -327,7 +327,7 @@ namespace UnityStub
 
         static GameObject CopyTree(GameObject from, Transform parent, Dictionary<object, object> map)
         {
-            var to = new GameObject(from.name) { tag = from.tag, self = from.self };
+            var to = new GameObject(from.name, from.transform.GetType()) { tag = from.tag, self = from.self };
             map[from] = to;
             map[from.transform] = to.transform;
             to.transform.SetParent(parent, false);

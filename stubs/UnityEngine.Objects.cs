@@ -88,7 +88,15 @@ namespace UnityEngine
             return c;
         }
 
-        public static GameObject Find(string name) { return Engine.Live<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name); }
+        /// <summary>The first active object of that name; a name with '/' is a path that ends at the object.</summary>
+        public static GameObject Find(string name) { return Engine.Live<Transform>().FirstOrDefault(t => Ends(t, name))?.gameObject; }
+
+        static bool Ends(Transform t, string path)
+        {
+            int slash = path.LastIndexOf('/');
+            if (slash < 0) return t.name == path;
+            return t.name == path.Substring(slash + 1) && (slash == 0 ? t.parent == null : t.parent != null && Ends(t.parent, path.Substring(0, slash)));
+        }
         public void SendMessage(string methodName, object value = null) { Engine.Send(this, methodName, value, true); }
     }
 

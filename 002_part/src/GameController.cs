@@ -309,6 +309,7 @@ public class GameController : MonoBehaviour
         if (Input.GetKeyUp (KeyCode.Escape)) {
             if(!FindObjectOfType<Loading>())
             {
+                Back();
             }
         }
 
@@ -429,6 +430,9 @@ public class GameController : MonoBehaviour
 				if (x.name == "MainMenu") {
                     if(!GameObject.Find("Exit") && !FindObjectOfType<Loading>())
                     {
+                        GameObject exit = (GameObject)Instantiate(popup);
+                        exit.GetComponent<RectTransform>().SetParent(transform,false);
+                        exit.name = "Exit";
                     }
 					break;
 				}
@@ -498,12 +502,15 @@ public class GameController : MonoBehaviour
     /// <param name="inc">Inc.</param>
     public void UpdateEnergy(int inc)
     {
+        setHeaderUI("energy", inc);
     }
 
     public void PurchaseEnergy(){
         if (PlayerPrefs.GetInt ("curr_energy")<10) {
                 print("Energy : "+PlayerPrefs.GetInt ("curr_energy"));
             if (PlayerPrefs.GetInt ("total_cash")>= 100) {
+                buyFromCash(100);
+                EnergyAdd(1);
             }
         }
     }
