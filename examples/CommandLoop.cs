@@ -57,6 +57,7 @@ public static class CommandLoop
                 Engine.Click(b.rect.center.x, Screen.height - b.rect.center.y);
                 break;
             case "call": Call(w[1], w.Skip(2).ToArray(), output); break;
+            case "get": output.WriteLine(w[1] + " = " + Get(w[1])); break;
             case "show": Show(w.Length > 1 ? w[1] : null, output); break;
             case "prefs":
                 foreach (var p in PlayerPrefs.All) output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
@@ -67,15 +68,35 @@ public static class CommandLoop
         }
     }
 
-    /// <summary>Calls Type.Method, or Object/Type.Method, on the active object of that type, as a UI button, an animation event or another asset would; a type that is no component has its static method called.</summary>
-    public static object Call(string target, string[] args, TextWriter output)
+    /// <summary>What [Object/]Type.member names: the scene's active component of that type (on the object of that name), or with GameObject the named game object itself, active or not.</summary>
+    static object Target(string target, out string type, out string member)
     {
         int dot = target.LastIndexOf('.'), slash = target.IndexOf('/');
-        string type = target.Substring(slash + 1, dot - slash - 1), method = target.Substring(dot + 1);
-        string owner = slash < 0 ? null : target.Substring(0, slash);
-        Component c = Engine.Live<Component>().FirstOrDefault(x => x.GetType().Name == type && (owner == null || x.name == owner));
+        string name = target.Substring(slash + 1, dot - slash - 1), owner = slash < 0 ? null : target.Substring(0, slash);
+        type = name;
+        member = target.Substring(dot + 1);
+        if (name == "GameObject") return Engine.Objects().FirstOrDefault(g => g.name == owner);
+        return Engine.Live<Component>().FirstOrDefault(x => x.GetType().Name == name && (owner == null || x.name == owner));
+    }
+
+    /// <summary>Reads a field or property, as the editor's inspector shows it.</summary>
+    static object Get(string target)
+    {
+        object c = Target(target, out string type, out string member);
+        if (c == null) throw new ArgumentException("no active " + type);
+        const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        FieldInfo f = c.GetType().GetField(member, any);
+        PropertyInfo p = c.GetType().GetProperty(member, any);
+        object v = f != null ? f.GetValue(c) : p != null ? p.GetValue(c) : throw new ArgumentException(type + " has no " + member);
+        return v is IEnumerable list && !(v is string) ? string.Join(", ", list.Cast<object>()) : v;
+    }
+
+    /// <summary>Calls a method on what Target names, as a UI button, an animation event or another asset would; a type that is no component has its static method called.</summary>
+    public static object Call(string target, string[] args, TextWriter output)
+    {
+        object c = Target(target, out string type, out string method);
         Type t = c != null ? c.GetType() : AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == type && !x.IsSubclassOf(typeof(Component)));
-        if (t == null) throw new ArgumentException("no active " + target.Substring(0, dot));
+        if (t == null) throw new ArgumentException("no active " + type);
         MethodInfo m = t.GetMethods(BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length && x.IsStatic == (c == null));
         if (m == null) throw new ArgumentException(type + " has no " + method + " taking " + args.Length + " arguments");
@@ -109,7 +130,7 @@ public static class CommandLoop
     /// <summary>The scene, what OnGUI drew last frame, and each active object with what it shows, holds or last played.</summary>
     public static void Show(string filter, TextWriter output)
     {
-        var lines = new List<string> { "scene " + Engine.SceneName + ", time " + P(Time.time) + ", timeScale " + P(Time.timeScale) };
+        var lines = new List<string> { "scene " + Engine.SceneName + ", time " + P(Time.time) + ", timeScale " + P(Time.timeScale) + (RenderSettings.skybox ? ", skybox " + RenderSettings.skybox.name : "") };
         foreach (Engine.GuiItem g in Engine.Gui)
         {
             string at = " at (" + P(g.rect.center.x) + ", " + P(Screen.height - g.rect.center.y) + ")";
@@ -126,6 +147,7 @@ public static class CommandLoop
                 if (c is Image image && (image.sprite || image.fillAmount < 1)) parts.Add("image" + (image.sprite ? " " + image.sprite.name : "") + " fill " + P(image.fillAmount));
                 if (c is Graphic graphic && graphic.crossFadeAlpha < 1) parts.Add("faded to " + P(graphic.crossFadeAlpha));
                 if (c is CanvasGroup group) parts.Add("group alpha " + P(group.alpha) + (group.interactable ? "" : " not interactable"));
+                if (c is Light light) parts.Add("light " + P(light.intensity) + " " + light.color);
                 if (c is Slider slider) parts.Add("slider " + P(slider.value));
                 if (c is Selectable s && !s.interactable) parts.Add("not interactable");
                 if (c is Behaviour behaviour && !behaviour.enabled) parts.Add(c.GetType().Name + " disabled");

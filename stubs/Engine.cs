@@ -147,6 +147,9 @@ namespace UnityStub
                         if (c is T t && c) yield return t;
         }
 
+        /// <summary>Every game object of the loaded scene, active or not.</summary>
+        public static IEnumerable<GameObject> Objects() { return objects.Where(InScene).ToList(); }
+
         internal static void Register(GameObject g) { objects.Add(g); }
 
         internal static void Added(Component c)
@@ -397,10 +400,13 @@ namespace UnityStub
         /// <summary>A KeyCode, or else a named button, held for one frame and released the next.</summary>
         public static void Key(string name)
         {
-            Input.Hold(name, true);
+            Hold(name, true);
             Step();
-            Input.Hold(name, false);
+            Hold(name, false);
             Step();
         }
+
+        /// <summary>Holds (or releases) a KeyCode or a named button from the next frame on.</summary>
+        public static void Hold(string name, bool pressed) { Input.Hold(name, pressed); }
     }
 }

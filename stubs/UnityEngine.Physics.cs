@@ -143,7 +143,7 @@ namespace UnityEngine
                 far = Math.Min(far, Math.Max(t1, t2));
             }
             distance = near;
-            return near <= far && near >= 0;
+            return near <= far && near > 0;
         }
 
         /// <summary>Moves the rigidbodies, then tells both sides of each pair of bounds that began to overlap this frame (one side needs a rigidbody).</summary>
