@@ -162,7 +162,7 @@ public static class CommandLoop
                     parts.Add("at " + p + (cam && s2.z > 0 ? " screen (" + P(s2.x) + ", " + P(s2.y) + ")" : ""));
                 }
             }
-            if (parts.Count > 0) lines.Add(PathOf(t) + ": " + string.Join(", ", parts));
+            lines.Add(PathOf(t) + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
         }
         foreach (string l in lines)
             if (filter == null || l.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0) output.WriteLine(l);

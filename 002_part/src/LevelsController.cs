@@ -131,7 +131,7 @@ public class LevelsController : MonoBehaviour
         
         PrefsManager.setLevelCompleteStatus(PrefsManager.getCurrentLevel(), PrefsManager.completed);
 
-        if(PrefsManager.getLevelBestTime(PrefsManager.getCurrentLevel()) > levelsTime)
+        if(PrefsManager.getLevelBestTime(PrefsManager.getCurrentLevel()) < levelsTime)
         PrefsManager.setLevelBestTime(PrefsManager.getCurrentLevel(), levelsTime);
 
         // Saved stars only ever rise.
