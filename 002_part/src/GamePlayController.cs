@@ -13,8 +13,7 @@ using UnityEngine.AI;
 public class GamePlayController : MonoBehaviour
 {
     /// <summary>
-    /// Static, so it outlives the scene; nothing shown resets it to false, so a later level starts
-    /// with the timer stopped unless something else clears it.
+    /// Static, so it outlives the scene; Awake clears it so each level's timer runs.
     /// </summary>
     public static bool isOver = false;
 	public int level;
@@ -91,6 +90,7 @@ public class GamePlayController : MonoBehaviour
 			time = 90;
 		}
 		isGameStarted = true;
+		isOver = false;
 	}
 
 	void Update()

@@ -40,6 +40,9 @@ public class MissionTests : SceneTest
         Do("wait 1.1");
         Assert.Equal("Main", Engine.SceneName);
         Assert.Equal("Mission failed", Named("GameUp Menu/Message").GetComponent<Text>().text);
+
+        Do("call PlayModes.PlayGame", "wait 1.1");
+        Assert.Equal("00:0:01", TextOf("Timer"));
     }
 
     [Fact]

@@ -17,7 +17,6 @@ public abstract class SceneTest : IDisposable
 
     protected SceneTest()
     {
-        GamePlayController.isOver = false;
         Advertisement.ready = true;
         Advertisement.result = ShowResult.Finished;
         Begin("Main");
