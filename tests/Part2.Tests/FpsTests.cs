@@ -56,6 +56,10 @@ public class FpsTests : SceneTest
         Assert.True(Controls.zoomHold);
         Controls.CrouchAction();
         Assert.True(Controls.crouchHold);
+        Controls.Prone();
+        Assert.True(Controls.proneHold);
+        Do("wait 0.1");
+        Assert.False(Controls.proneHold);
         Controls.ChangeWeapon(3);
         Assert.True(Controls.selectWeap3Press);
         Controls.ChangeWeapon(12);
