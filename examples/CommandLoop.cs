@@ -60,7 +60,8 @@ public static class CommandLoop
             case "get": output.WriteLine(w[1] + " = " + Get(w[1])); break;
             case "show": Show(w.Length > 1 ? w[1] : null, output); break;
             case "prefs":
-                foreach (var p in PlayerPrefs.All) output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
+                foreach (var p in PlayerPrefs.All)
+                    if (w.Length < 2 || p.Key.IndexOf(w[1], StringComparison.OrdinalIgnoreCase) >= 0) output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
                 break;
             case "set": Set(w[1], w[2], string.Join(" ", w.Skip(3))); break;
             case "quit": Application.Quit(); break;

@@ -137,6 +137,9 @@ public static partial class Part2Scenes
             LevelPrefab("Level2", 1, 45, 30, 15, 4, 80,
                 new[] { (0f, 6f, true), (3f, 8f, false), (0f, 9f, true) },
                 new[] { (0f, 7f, true) }),
+            LevelPrefab("Level3", 0, 40, 25, 10, 3, 100,
+                new[] { (0f, 6f, true), (-3f, 7f, false) },
+                new[] { (0f, 7f, true), (0f, 9f, true) }),
         };
 
         GameObject hud = Ui("BottleHUD");
