@@ -7,9 +7,9 @@ using UnityStub;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Return, Escape, Space, Alpha1, Alpha2, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { None, Return, Escape, Alpha1, Alpha2, A, D, S, W, UpArrow, DownArrow, RightArrow, LeftArrow }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
