@@ -61,7 +61,7 @@ public static class CommandLoop
             case "show": Show(w.Length > 1 ? w[1] : null, output); break;
             case "prefs":
                 foreach (var p in PlayerPrefs.All)
-                    if (w.Length < 2 || p.Key.IndexOf(w[1], StringComparison.OrdinalIgnoreCase) >= 0) output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
+                    if (Holds(p.Key, w.Length > 1 ? w[1] : null)) output.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
                 break;
             case "set": Set(w[1], w[2], string.Join(" ", w.Skip(3))); break;
             case "quit": Application.Quit(); break;
@@ -166,8 +166,10 @@ public static class CommandLoop
             lines.Add(PathOf(t) + (parts.Count > 0 ? ": " + string.Join(", ", parts) : ""));
         }
         foreach (string l in lines)
-            if (filter == null || l.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0) output.WriteLine(l);
+            if (Holds(l, filter)) output.WriteLine(l);
     }
+
+    static bool Holds(string line, string filter) { return filter == null || line.IndexOf(filter, StringComparison.OrdinalIgnoreCase) >= 0; }
 
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
