@@ -137,6 +137,7 @@ public static class CommandLoop
             string at = " at (" + P(g.rect.center.x) + ", " + P(Screen.height - g.rect.center.y) + ")";
             lines.Add("gui " + g.kind + (g.text == "" ? "" : " \"" + g.text + "\"") + (g.style == "" ? "" : " " + g.style) + (g.kind == "button" ? at : ""));
         }
+        Camera cam = Camera.main;
         foreach (Transform t in Engine.Live<Transform>())
         {
             var parts = new List<string>();
@@ -158,7 +159,6 @@ public static class CommandLoop
                 {
                     placed = true;
                     Vector3 p = t.position;
-                    Camera cam = Camera.main;
                     Vector3 s2 = cam ? cam.WorldToScreenPoint(p) : Vector3.zero;
                     parts.Add("at " + p + (cam && s2.z > 0 ? " screen (" + P(s2.x) + ", " + P(s2.y) + ")" : ""));
                 }

@@ -233,7 +233,7 @@ namespace UnityStub
             }
         }
 
-        internal static bool Send(GameObject g, string name, object value, bool requireReceiver)
+        internal static void Send(GameObject g, string name, object value, bool requireReceiver)
         {
             bool received = false;
             foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToArray())
@@ -243,7 +243,6 @@ namespace UnityStub
                     Invoke(b, name, new[] { value }, true);
                 }
             if (!received && requireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
-            return received;
         }
 
         internal static Coroutine StartRoutine(MonoBehaviour b, IEnumerator body, string name)
