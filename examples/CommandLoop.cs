@@ -96,6 +96,7 @@ public static class CommandLoop
     public static object Call(string target, string[] args, TextWriter output)
     {
         object c = Target(target, out string type, out string method);
+        if (c is Component k && k.GetComponent<Button>() is Button b && !b.interactable) throw new ArgumentException(target + ": its Button is not interactable");
         Type t = c != null ? c.GetType() : AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).FirstOrDefault(x => x.Name == type && !x.IsSubclassOf(typeof(Component)));
         if (t == null) throw new ArgumentException("no active " + type);
         MethodInfo m = t.GetMethods(BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

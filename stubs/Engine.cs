@@ -23,7 +23,7 @@ namespace UnityStub
         static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static int nextScene = -1;
-        static bool loading;
+        static bool loading, held;
 
         public static readonly List<string> Log = new List<string>();
         public static readonly List<GuiItem> Gui = new List<GuiItem>();
@@ -43,6 +43,7 @@ namespace UnityStub
         {
             objects.Clear(); scenes.Clear(); doomed.Clear(); loads.Clear(); Log.Clear(); Gui.Clear();
             nextScene = -1;
+            held = false;
             SceneName = "";
             Quitting = false;
             DataPath = dataPath;
@@ -64,7 +65,8 @@ namespace UnityStub
             return go;
         }
 
-        internal static AsyncOperation Load(int index)
+        /// <summary>A background load (async) lets the old scene run one more frame, its progress at 0.9, before the switch.</summary>
+        internal static AsyncOperation Load(int index, bool async = false)
         {
             var op = new AsyncOperation();
             if (index < 0 || index >= scenes.Count)
@@ -73,13 +75,14 @@ namespace UnityStub
                 return op;
             }
             nextScene = index;
+            held = async;
             loads.Add(op);
             return op;
         }
 
-        internal static AsyncOperation Load(string name)
+        internal static AsyncOperation Load(string name, bool async = false)
         {
-            return Load(scenes.FindIndex(s => string.Equals(s.Key, name, StringComparison.OrdinalIgnoreCase)));
+            return Load(scenes.FindIndex(s => string.Equals(s.Key, name, StringComparison.OrdinalIgnoreCase)), async);
         }
 
         public static void Run(float seconds)
@@ -90,7 +93,8 @@ namespace UnityStub
         /// <summary>One frame: a pending scene load, time, Start, physics, Update, coroutines and Invoke, LateUpdate, OnGUI, then the frame's input and destroyed objects go.</summary>
         public static void Step()
         {
-            if (nextScene >= 0) LoadNow();
+            if (held) held = false;
+            else if (nextScene >= 0) LoadNow();
             Time.Advance(FrameTime);
             foreach (MonoBehaviour b in Behaviours())
                 if (b.awoken && !b.started && b.isActiveAndEnabled)

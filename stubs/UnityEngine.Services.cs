@@ -57,7 +57,7 @@ namespace UnityEngine
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
         public static string loadedLevelName { get { return Engine.SceneName; } }
         public static void LoadLevel(string name) { Engine.Load(name); }
-        public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.Load(levelName); }
+        public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.Load(levelName, true); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
         public static void CaptureScreenshot(string filename, int superSize) { File.WriteAllBytes(filename, blankPng); }
 
@@ -73,7 +73,7 @@ namespace UnityEngine
     public sealed class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1 : 0; } }
+        public float progress { get { return isDone ? 1 : 0.9f; } }
     }
 
     /// <summary>Values in memory; Save() writes them to PlayerPrefs.txt under Application.persistentDataPath, and Engine.Reset reads them back.</summary>
@@ -155,6 +155,6 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(string sceneName) { Engine.Load(sceneName); }
         public static void LoadScene(int sceneBuildIndex) { Engine.Load(sceneBuildIndex); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.Load(sceneName); }
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.Load(sceneName, true); }
     }
 }

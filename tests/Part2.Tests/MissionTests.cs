@@ -100,6 +100,7 @@ public class MissionTests : SceneTest
         Assert.Equal("HUD", Named("Loading...").transform.parent.name);
         Assert.NotNull(Named("Loading...").GetComponent<Loading>());
         Engine.Step();
+        Engine.Step();
         Assert.Equal("GamePlayDesert", Engine.SceneName);
         Assert.Equal("00:0:59", TextOf("Timer"));
 

@@ -76,6 +76,8 @@ public class StoreAndMissionTests : SceneTest
         Assert.Equal("shotgun", PlayerPrefs.GetString("CurrentSeries"));
         Assert.Equal("MenuCanvas", Find<Loading>().transform.parent.name);
         Engine.Step();
+        Assert.Equal(("Main", 0.9f), (Engine.SceneName, Find<Loading>().bar.fillAmount));
+        Engine.Step();
         Assert.Equal("GamePlayDesert", Engine.SceneName);
     }
 
