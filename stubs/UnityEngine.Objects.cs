@@ -140,6 +140,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { timers.Add(new Engine.Timer { name = methodName, at = Time.time + time }); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { timers.Add(new Engine.Timer { name = methodName, at = Time.time + time, rate = repeatRate }); }
         public void CancelInvoke() { timers.Clear(); }
+        public void CancelInvoke(string methodName) { timers.RemoveAll(t => t.name == methodName); }
         public static void print(object message) { Debug.Log(message); }
     }
 

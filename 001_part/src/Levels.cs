@@ -86,8 +86,8 @@ public class Levels : MonoBehaviour
             target = (level * (50 + (level * incFactor)));
         }
 
-        // Unlocks are set only to 1 here and never reset, so a flag stays on until preferences are
-        // wiped.
+        // Unlocks are set only to 1 here; a flag stays on until the next round uses it, a new game
+        // clears it or preferences are wiped.
         if (level >= shieldLevel)
         {
             PlayerPrefs.SetInt("isShield", 1);

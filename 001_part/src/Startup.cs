@@ -89,10 +89,9 @@ public class Startup : MonoBehaviour {
 				PlayerPrefs.SetInt("LevelEndScore", 0);
 				PlayerPrefs.SetInt("Target", 50);
 				PlayerPrefs.SetInt("TimeLimit" , 60);
-				// These reads have no effect; any mode flag left stored stays in place.
-				PlayerPrefs.GetInt("isBomb", 0);
-				PlayerPrefs.GetInt("isShield", 0);
-				PlayerPrefs.GetInt("isBonus", 0);
+				PlayerPrefs.SetInt("isBomb", 0);
+				PlayerPrefs.SetInt("isShield", 0);
+				PlayerPrefs.SetInt("isBonus", 0);
 				Application.LoadLevel("Main");
 			}
 		}
@@ -103,9 +102,9 @@ public class Startup : MonoBehaviour {
 				PlayerPrefs.SetInt("LevelEndScore", 0);
 				PlayerPrefs.SetInt("Target", 50);
 				PlayerPrefs.SetInt("TimeLimit" , 60);
-				PlayerPrefs.GetInt("isBomb", 0);
-				PlayerPrefs.GetInt("isShield", 0);
-				PlayerPrefs.GetInt("isBonus", 0);
+				PlayerPrefs.SetInt("isBomb", 0);
+				PlayerPrefs.SetInt("isShield", 0);
+				PlayerPrefs.SetInt("isBonus", 0);
 				Application.LoadLevel("Main");
 			}
 		}

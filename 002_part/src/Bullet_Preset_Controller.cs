@@ -71,7 +71,7 @@ public class Bullet_Preset_Controller : MonoBehaviour
     void Update()
     {
 
-        if (Physics.Raycast(this.transform.localPosition, Vector3.forward, out Hit))
+        if (!StartCam && Physics.Raycast(this.transform.localPosition, Vector3.forward, out Hit))
         {
             Debug.DrawLine(this.transform.localPosition, Hit.transform.position);
 

@@ -474,9 +474,9 @@ public class GameController : MonoBehaviour
         // Starts the counter from the stored total. The saved value changes only when the
         // animation ends in Update.
         cashCurrent = PlayerPrefs.GetInt ("total_cash");
-        cashTarget = (PlayerPrefs.GetInt ("total_cash")) + inc;
+        cashTarget = (PlayerPrefs.GetInt ("total_cash")) + cashValue + inc;
         isCashUpdated = true;
-        cashValue = inc;
+        cashValue += inc;
         CashEffect.Play ();
     }
 
@@ -490,8 +490,8 @@ public class GameController : MonoBehaviour
         goldCurrent = PlayerPrefs.GetInt ("total_gold");
         // A negative inc makes the target lower than the current value, so the count stops at once
         // and the stored total is updated with that negative value.
-        goldTarget = (PlayerPrefs.GetInt ("total_gold")) + inc;
-        goldValue = inc;
+        goldTarget = (PlayerPrefs.GetInt ("total_gold")) + goldValue + inc;
+        goldValue += inc;
         isGoldUpdated = true;
         GoldEffect.Play ();
     }

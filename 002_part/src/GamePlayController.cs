@@ -150,9 +150,7 @@ public class GamePlayController : MonoBehaviour
 		myBonus += bonus;
 		scoreTxt.text = myScore.ToString ();
 		PlayerPrefs.SetInt ("PlayerGameScore", myScore);
-		// LevelBonus is overwritten here with the score, which replaces anything addBonus added up
-		// to this point.
-		PlayerPrefs.SetInt ("LevelBonus", myScore);
+		PlayerPrefs.SetInt ("LevelBonus", PlayerPrefs.GetInt ("LevelBonus")+bonus);
 	}
 
 	public IEnumerator OnGameOver(){

@@ -82,6 +82,7 @@ public class GamePlayUIController : MonoBehaviour
     public void OnCLickUnPause()
     {
         // Restoring timeScale also resumes the Invoke-driven countdown in LevelsController.
+        CancelInvoke("timeZero");
         Time.timeScale = 1;
         hudCanvasGroup.interactable = true;
         hudCanvasGroup.blocksRaycasts = true;
@@ -109,8 +110,8 @@ public class GamePlayUIController : MonoBehaviour
     /// </summary>
     public void OnVideoComplete()
     {
-        timeUsedBeforeVideo = LevelsController.instence.currentLevel.levelsTime - LevelsController.instence.levelsTime;
-        bulletUsedBeforeVideo = LevelsController.instence.currentLevel.levelsBullet - LevelsController.instence.levelsBullet;
+        timeUsedBeforeVideo += LevelsController.instence.currentLevel.levelsTime - LevelsController.instence.levelsTime;
+        bulletUsedBeforeVideo += LevelsController.instence.currentLevel.levelsBullet - LevelsController.instence.levelsBullet;
         
         LevelsController.instence.levelsTime = LevelsController.instence.currentLevel.levelsTime;
         LevelsController.instence.levelsBullet = LevelsController.instence.currentLevel.levelsBullet;

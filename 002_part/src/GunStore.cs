@@ -162,12 +162,11 @@ public class GunStore : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Always records the choice as the current rifle, even while the sniper tab is shown.
+	/// Shows the gun; only buying or equipping it stores anything.
 	/// </summary>
 	public void OnClickGun(string gunName)
 	{
 		CurrentGunName.text=gunName;
-		PlayerPrefs.SetString("Rifle_CurrentGunName",gunName);
 	}
 	
 	public void OnClickGunType(string gunType)

@@ -125,8 +125,8 @@ public static partial class Part2Scenes
     static void Bullet()
     {
         GameObject bullet = Go("Bullet").At(0, 1, 0);
-        BoxCollider box = bullet.Box(0.2f, 0.2f, 4, false);
-        box.center = new Vector3(0, 0, 1.9f);
+        BoxCollider box = bullet.Box(0.2f, 0.2f, 0.6f, false);
+        box.center = new Vector3(0, 0, 0.2f);
         bullet.Add<Rigidbody>().isKinematic = true;
         var b = bullet.Add<Bullet_Preset_Controller>();
         b.Cam = Go("BulletCam", bullet).At(0, 1.2f, -1);

@@ -73,8 +73,7 @@ public class BottleTests : SceneTest
     [Fact]
     public void InABonusRoundABrokenBottleComesBackHalfASecondLater()
     {
-        PlayerPrefs.SetInt("isBonus", 1);
-        Do("press startgame", "wait 0.05");
+        Continue(4, 100);
         Throw(4);
         Do("wait 1.2");
         Assert.True(Game.BootleHits[4]);

@@ -18,8 +18,7 @@ public class RoundTests : SceneTest
     [Fact]
     public void AModeFlagLastsOneRoundAndABonusRoundHasThirtySecondsWithoutShieldOrBomb()
     {
-        foreach (string flag in new[] { "isShield", "isBomb", "isBonus" }) PlayerPrefs.SetInt(flag, 1);
-        Do("press startgame", "wait 0.05");
+        Continue(4, 100);
         Assert.Equal(30, Game.timer);
         Assert.Equal(0, PlayerPrefs.GetInt("isShield") + PlayerPrefs.GetInt("isBomb") + PlayerPrefs.GetInt("isBonus"));
         Assert.Contains("Bonus Stage", Labels());

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityStub;
 using Xunit;
@@ -7,8 +8,10 @@ public class StartTests : SceneTest
     [Fact]
     public void NewGameStoresTheFirstStageAndLoadsMainAtTheNextFrame()
     {
+        // Mode flags a later stage left stored do not carry into a new game.
+        foreach (string flag in new[] { "isShield", "isBomb", "isBonus" }) PlayerPrefs.SetInt(flag, 1);
         Do("press startgame");
-        Assert.Equal(new[] { 0, 1, 50 }, new[] { PlayerPrefs.GetInt("Score", -1), PlayerPrefs.GetInt("Level"), PlayerPrefs.GetInt("Target") });
+        Assert.Equal(new[] { 0, 1, 50, 0, 0, 0 }, new[] { "Score", "Level", "Target", "isShield", "isBomb", "isBonus" }.Select(k => PlayerPrefs.GetInt(k, -1)));
         Assert.Equal("Startup", Engine.SceneName);
         Engine.Step();
         Assert.Equal("Main", Engine.SceneName);

@@ -199,6 +199,9 @@ public class BottleTests : SceneTest
     public void PauseStopsTimeAfterASecondAndTheDialogsLeadOn()
     {
         Play(0);
+        // A resume within the second keeps time running.
+        Do("call GamePlayUIController.OnCLickPause", "wait 0.5", "call GamePlayUIController.OnCLickUnPause", "wait 0.6");
+        Assert.Equal(1, Time.timeScale);
         int before = Engine.Log.Count;
         Do("call GamePlayUIController.OnCLickPause", "wait 0.5");
         Assert.Equal(1, Time.timeScale);

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 using UnityStub;
 using Xunit;
 
@@ -118,8 +119,18 @@ public class FpsTests : SceneTest
         Do("call Bullet/GameObject.SetActive True", "wait 0.05");
         Assert.Equal(0.05f, Time.timeScale);
         GameObject explosion = Engine.Objects().Single(g => g.name == "Explosion"), cam = Named("BulletCam");
-        for (int i = 0; i < 3600 && !explosion.activeSelf; i++) Engine.Step();
+        // Past 5% of the way time speeds up under motion blur; inside the last 25% it slows again.
+        float fastest = 0, beforeImpact = 0;
+        bool blurred = false;
+        for (int i = 0; i < 3600 && !explosion.activeSelf; i++)
+        {
+            beforeImpact = Time.timeScale;
+            Engine.Step();
+            fastest = System.Math.Max(fastest, Time.timeScale);
+            blurred |= cam.GetComponent<MotionBlur>().enabled;
+        }
         Assert.True(explosion.activeSelf);
+        Assert.True(fastest >= 1 && blurred && beforeImpact < 0.1f);
         Assert.Null(cam.transform.parent);
         Assert.False(Named("BulletMesh").GetComponent<Renderer>().enabled);
         Assert.Null(Named("Trail"));

@@ -74,9 +74,10 @@ public class MenuTests : SceneTest
         Assert.Equal(1500, Pref("total_cash"));
         Assert.Equal("1560", TextOf("Cash"));
         Assert.True(Find<GameController>().CashEffect.isPlaying);
-        Do("wait 0.4");
-        Assert.Equal(new[] { 1750, 103 }, new[] { Pref("total_cash"), Pref("total_gold") });
-        Assert.Equal(new[] { "1750", "103" }, new[] { TextOf("Cash"), TextOf("Gold") });
+        // A second reward while the first still counts adds to it.
+        Do("call GameController.UpdateCash 100", "call GameController.UpdateGold 2", "wait 0.7");
+        Assert.Equal(new[] { 1850, 105 }, new[] { Pref("total_cash"), Pref("total_gold") });
+        Assert.Equal(new[] { "1850", "105" }, new[] { TextOf("Cash"), TextOf("Gold") });
     }
 
     [Fact]

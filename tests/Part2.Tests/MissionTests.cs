@@ -81,7 +81,7 @@ public class MissionTests : SceneTest
         Do("wait 2.1", "call GamePlayController.addScoreBonus 50 10", "call GamePlayController.addScoreBonus 20 0");
         Assert.Equal(0, Play.hitText.crossFadeAlpha);
         Assert.Equal("70", TextOf("HUD/Score"));
-        Assert.Equal(new[] { 70, 70 }, new[] { PlayerPrefs.GetInt("PlayerGameScore"), PlayerPrefs.GetInt("LevelBonus") });
+        Assert.Equal(new[] { 70, 15 }, new[] { PlayerPrefs.GetInt("PlayerGameScore"), PlayerPrefs.GetInt("LevelBonus") });
     }
 
     [Fact]

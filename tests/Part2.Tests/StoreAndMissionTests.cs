@@ -12,12 +12,14 @@ public class StoreAndMissionTests : SceneTest
     public void AGunIsBoughtWithCashUnlockingItsCategoryThenShownEquipped()
     {
         PlayerPrefs.SetString("M24_status", "unpurchased");
+        PlayerPrefs.SetString("Rifle_CurrentGunName", "M4");
         Do("call RifleContent/GunStore.OnClickGun M24", "call RifleContent/GunStore.buyGun");
-        Assert.Equal(new[] { "purchased", "Unlocked" }, new[] { PlayerPrefs.GetString("M24_status"), PlayerPrefs.GetString("Rifle_Gun") });
+        Assert.Equal(new[] { "purchased", "Unlocked", "M4" }, new[] { PlayerPrefs.GetString("M24_status"), PlayerPrefs.GetString("Rifle_Gun"), PlayerPrefs.GetString("Rifle_CurrentGunName") });
         Assert.Equal(500, PlayerPrefs.GetInt("total_cash"));
         Assert.Equal("equip", Sprite("RifleContent/Buy"));
 
         Do("call RifleContent/GunStore.buyGun");
+        Assert.Equal(new[] { "equiped", "M24" }, new[] { PlayerPrefs.GetString("M24_status"), PlayerPrefs.GetString("Rifle_CurrentGunName") });
         Assert.Equal("equipped", Sprite("RifleContent/Buy"));
         Assert.Equal(500, PlayerPrefs.GetInt("total_cash"));
     }
